@@ -1,0 +1,61 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// Menu buttons, and on the intro scene any key moves on to the next build index.
+/// </summary>
+public class Menu : MonoBehaviour {
+	private string sceneName;
+	private bool talk;
+	private bool coRot;
+	private Animator animat;
+	private LevelEntry anim;
+
+
+		
+	public void PlayGame()
+	{
+		SceneManager.LoadScene ("intro");
+	}
+		
+	public void Quit()
+	{
+		Application.Quit ();
+		Debug.Log ("Quit!");
+	}
+
+	void Start()
+	{
+		Scene scene = SceneManager.GetActiveScene ();
+		sceneName = scene.name;
+
+		// animat is only found on intro; Update only uses it there.
+		if (sceneName == "intro") {
+			animat = gameObject.GetComponentInChildren<Animator> ();
+		}
+
+		anim = gameObject.GetComponent<LevelEntry> ();
+	}
+
+
+	void Update()
+	{
+		if (sceneName == "intro") {
+			// talk is never set true in this class, so this branch does not run.
+			if (talk) {
+				int sec = UnityEngine.Random.Range (2, 5);
+				StartCoroutine (anim.PlayAnimation (sec));
+			}               
+
+			if (Input.anyKey) {
+				talk = false;
+                animat.SetBool ("talk", talk);
+				// Goes by build order, so the scene after intro must be the first level.
+				SceneManager.LoadScene (UnityEngine.SceneManagement.SceneManager.GetActiveScene ().buildIndex + 1);
+		
+			}
+		}
+
+	}
+
+}
