@@ -68,12 +68,12 @@ public class ConnectionManager : MonoBehaviour {
 	{
 
 		yield return new WaitForSeconds (waitTime);
-		// Build index 9 wraps to scene 0; the LoadScene after it still runs, and the last request
-		// in a frame decides which scene loads.
+		// Build index 9 wraps to scene 0; any other goes on to the next build index.
 		if (SceneManager.GetActiveScene().buildIndex == 9) {
 			SceneManager.LoadScene (0);
+		} else {
+			SceneManager.LoadScene (SceneManager.GetActiveScene().buildIndex + 1);
 		}
-		SceneManager.LoadScene (SceneManager.GetActiveScene().buildIndex + 1);
 
 	}
 }
