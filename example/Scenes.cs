@@ -54,6 +54,8 @@ public static class Scenes
 
     static Material Material(string name) => new Material(shader) { name = name };
 
+    /// <summary>A placeholder prefab with the component T (Transform: none beside the one every
+    /// object has), a renderer with that many blank material slots, and a child.</summary>
     static GameObject Prefab<T>(string name, int materials, string tag = "Untagged", GameObject child = null) where T : Component, new()
     {
         var g = Engine.Asset(new GameObject(name));

@@ -21,7 +21,6 @@ namespace UnityEngine
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
         public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
-        public override string ToString() => $"({x:0.0}, {y:0.0}, {z:0.0})";
     }
 
     public struct Vector3Int
@@ -35,7 +34,6 @@ namespace UnityEngine
             this.z = z;
         }
 
-        public static Vector3Int operator +(Vector3Int a, Vector3Int b) => new Vector3Int(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3Int operator -(Vector3Int a, Vector3Int b) => new Vector3Int(a.x - b.x, a.y - b.y, a.z - b.z);
         public static implicit operator Vector3(Vector3Int v) => new Vector3(v.x, v.y, v.z);
         public override string ToString() => $"({x}, {y}, {z})";
@@ -170,12 +168,10 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip clip) => Console.WriteLine($"plays {clip.name}");
     }
 
+    /// <summary>Nothing is animated here.</summary>
     public class Animator : Component
     {
-        Dictionary<string, bool> bools;
-
-        public void SetBool(string name, bool value) => (bools ??= new Dictionary<string, bool>())[name] = value;
-        public bool GetBool(string name) => bools != null && bools.TryGetValue(name, out var v) && v;
+        public void SetBool(string name, bool value) { }
     }
 }
 
