@@ -37,10 +37,11 @@ public class Audio : MonoBehaviour
     {
         // Music must hold at least one clip. With an empty array the index is 0 and Music[0]
         // throws.
-        int i = Random.Range(0, Music.Length);
+        int i = Random.Range(Music.Length > 1 ? 1 : 0, Music.Length);
         source.clip = Music[i];
         source.PlayOneShot(source.clip);
-        // The picked clip is swapped into slot 0.
+        // The picked clip is swapped into slot 0, which the next pick skips when there are two or
+        // more, so the same clip never plays twice in a row.
         Music[i] = Music[0];
         Music[0] = source.clip;
         yield return new WaitForSeconds(source.clip.length);

@@ -82,6 +82,7 @@ public class Cell : MonoBehaviour
             } else {
                 next = null;
                 nextb = next;
+                b = true;
             }
         }
         if (down && down.open) {
@@ -104,6 +105,7 @@ public class Cell : MonoBehaviour
             } else {
                 next = null;
                 nextb = next;
+                b = true;
             }
         }
         if (left && left.open) {
@@ -126,6 +128,7 @@ public class Cell : MonoBehaviour
             } else {
                 next = null;
                 nextb = next;
+                b = true;
             }
         }
         if (right && right.open) {
@@ -148,6 +151,7 @@ public class Cell : MonoBehaviour
             } else {
                 next = null;
                 nextb = next;
+                b = true;
             }
         }
         // Downward uses this cell's own open flag. Upward, further down, uses high.open, because
@@ -172,6 +176,7 @@ public class Cell : MonoBehaviour
             } else {
                 next = null;
                 nextb = next;
+                b = true;
             }
         }
         if (high && high.open) {
@@ -194,6 +199,7 @@ public class Cell : MonoBehaviour
             } else {
                 next = null;
                 nextb = next;
+                b = true;
             }
         }
         // The shape code is the sum of the direction bits of pred, next and any fixed end: 1 left,
@@ -221,7 +227,7 @@ public class Cell : MonoBehaviour
                 code += 32;
             }
         }
-        if (next && next != this) {
+        if (next && next != this && !done) {
             if (left && next == left.upOrLeft) {
                 code += 1;
             }
@@ -241,8 +247,8 @@ public class Cell : MonoBehaviour
                 code += 32;
             }
         } else {
-            // A null next, or next left as this cell, means no single way forward, so the trace
-            // reports no continuation.
+            // A null next, next left as this cell, or an exit of this route's colour reached means
+            // no way forward, so the trace reports no continuation.
             b = false;
         }
         if (code == 1) { //left
@@ -403,7 +409,7 @@ public class Cell : MonoBehaviour
                 hardCode = 8;
             } else {
                 myEnd.transform.rotation = Quaternion.identity;
-                myEnd.transform.Rotate(new Vector3(0, 1, 0), 90);
+                myEnd.transform.Rotate(new Vector3(0, 1, 0), 0);
                 hardCode = 4;
             }
         }
@@ -428,6 +434,10 @@ public class Cell : MonoBehaviour
                 // the transistor does.
                 up.upOrLeft.toggleExit();
                 left.upOrLeft.toggleExit();
+                // Update no longer sees the removed inputs, so the hidden output entry goes here.
+                if (down.downOrRight.myStart) {
+                    down.downOrRight.toggleTransEntry();
+                }
                 DestroyImmediate(transistor.gameObject);
                 blocked = false;
                 transistored = false;

@@ -84,12 +84,14 @@ public class LevelEntry : MonoBehaviour {
 		
 	void Update()
 	{
-		// Any key ends the talk for good; audioScript must be set, so Start or enterScene has to
-		// have run first.
+		// Any key ends the talk for good. audioScript is set only once Start (on intro and Level
+		// Zero) or enterScene has run, which a Jump restart on a later level skips.
 		if (Input.anyKey) {
 			isReading = false;
 			talk = false;
-			audioScript.stopMusicBefore = false;
+			if (audioScript) {
+				audioScript.stopMusicBefore = false;
+			}
 			Destroy (AnimationUI);
                        
 		}
@@ -133,9 +135,11 @@ public class LevelEntry : MonoBehaviour {
 		// wait sec seconds
 		yield return new WaitForSeconds (sec);
 
-		//resume the talk animation
-		talk = true;
-		animat.SetBool ("talk", talk);
+		//resume the talk animation, unless a key has ended the talk and destroyed its UI
+		if (isReading) {
+			talk = true;
+			animat.SetBool ("talk", talk);
+		}
 
 
 

@@ -56,13 +56,15 @@ public class GameTests
 
     static string Output(Action run)
     {
-        var before = Console.Out;
+        var before = (Console.Out, Console.Error);
         var output = new StringWriter();
         Console.SetOut(output);
+        Console.SetError(output);
         try {
             run();
         } finally {
-            Console.SetOut(before);
+            Console.SetOut(before.Out);
+            Console.SetError(before.Error);
         }
         return output.ToString();
     }
@@ -230,7 +232,7 @@ public class GameTests
     }
 
     [Fact]
-    public void TracingStopsAtForksOtherRoutesOtherColoursAndLoops()
+    public void TracingStopsAtForksOtherRoutesOtherColoursLoopsAndItsOwnExit()
     {
         Load(2);
         Click(At(1, 0, 1).left, At(1, 0, 1).up, At(1, 0, 2).up);
@@ -248,6 +250,13 @@ public class GameTests
         Assert.Null(At(1, 0, 0).nextb);
 
         Load(2);
+        Play(0);
+        Click(At(2, 0, 1).down);
+        Frames(0.1f);
+        Assert.True(At(2, 0, 1).myEnd.satisfied);
+        Assert.False(At(2, 0, 2).marker.active);
+
+        Load(2);
         At(2, 0, 1).myEnd.color = 1;
         Play(0);
         Assert.False(At(2, 0, 1).myEnd.satisfied);
@@ -262,6 +271,11 @@ public class GameTests
         }
         Assert.False(At(1, 0, 1).next(start, out var next));
         Assert.Null(next);
+        At(1, 0, 0).toggleEntry();
+        At(1, 0, 0).marker.color = At(1, 0, 0).myStart;
+        At(1, 0, 2).marker.active = false;
+        Assert.False(At(1, 0, 1).next(start, out next));
+        Assert.Null(next);
     }
 
     [Fact]
@@ -275,6 +289,11 @@ public class GameTests
         Scenes.Input(circuit, Scenes.Solutions[3][0]);
         Frames(0.1f);
         Assert.False(At(1, 0, 2).myStart);
+        Load(5);
+        Play(3);
+        At(1, 0, 1).toggleTransistor();
+        Frames(0.1f);
+        Assert.False(At(1, 0, 2).myStart || At(1, 0, 3).myEnd.satisfied);
     }
 
     [Fact]
@@ -365,6 +384,8 @@ public class GameTests
         Assert.False(before);
         Assert.Equal(3, SceneManager.GetActiveScene().buildIndex);
         Assert.Null(GameObject.FindGameObjectWithTag("LevelTitle"));
+        Engine.anyKey = true;
+        Assert.Equal("", Output(() => Engine.Step()));
     }
 
     [Fact]
