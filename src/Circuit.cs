@@ -43,43 +43,43 @@ public class Circuit : MonoBehaviour {
 
     public void create() {
         // Index of the top layer.
-        level = (int)dimensions.y - 1;
+        level = dimensions.y - 1;
         cells = new Cell[dimensions.x,dimensions.y,dimensions.z];
         // One parent object per layer. Each layer's cells are grouped under it.
         parents = new GameObject[dimensions.y];
-        GameObject wall;
+        GameObject corner;
         for (int i = 0; i < dimensions.y; i++) {
             parents[i] = Instantiate(parentPrefab);
         }
-        for (int i = 0; i < dimensions.x; i++) {
+        for (int x = 0; x < dimensions.x; x++) {
             for (int y = 0; y < dimensions.y; y++) {
-                for (int l = 0; l < dimensions.z; l++) {
-                    cells[i, y, l] = Instantiate(CellPrefab).GetComponent<Cell>();
-                    cells[i, y, l].init(this,new Vector3Int(i,y,l), dimensions, spacings);
-                    cells[i, y, l].transform.parent = parents[y].transform;
-                    if (i == 0) {
-                        makeWall(cells[i, y, l], 0); //left wall
+                for (int z = 0; z < dimensions.z; z++) {
+                    cells[x, y, z] = Instantiate(CellPrefab).GetComponent<Cell>();
+                    cells[x, y, z].init(this,new Vector3Int(x,y,z), dimensions, spacings);
+                    cells[x, y, z].transform.parent = parents[y].transform;
+                    if (x == 0) {
+                        makeWall(cells[x, y, z], 0); //left wall
                     } 
-                    if (i == dimensions.x - 1) {
-                        makeWall(cells[i, y, l], 180); //right wall
-                        wall = Instantiate(CornerPrefab, cells[i, y, l].transform);
-                        wall.transform.localPosition = new Vector3(0.5f, 0f, -.5f);
+                    if (x == dimensions.x - 1) {
+                        makeWall(cells[x, y, z], 180); //right wall
+                        corner = Instantiate(CornerPrefab, cells[x, y, z].transform);
+                        corner.transform.localPosition = new Vector3(0.5f, 0f, -.5f);
                     }
-                    if (l == 0) {
-                        makeWall(cells[i, y, l], 270); //down wall
+                    if (z == 0) {
+                        makeWall(cells[x, y, z], 270); //down wall
                     } 
-                    if (l == dimensions.z - 1) {
-                        makeWall(cells[i, y, l], 90); //up wall
-                        wall = Instantiate(CornerPrefab, cells[i, y, l].transform);
-                        wall.transform.localPosition = new Vector3(-.5f, 0f, .5f);
+                    if (z == dimensions.z - 1) {
+                        makeWall(cells[x, y, z], 90); //up wall
+                        corner = Instantiate(CornerPrefab, cells[x, y, z].transform);
+                        corner.transform.localPosition = new Vector3(-.5f, 0f, .5f);
                     }
                     // Every cell gets its own lower-left corner post. The last row and column add
                     // the remaining ones. A 3×3 layer gets 9 + 3 + 3 + 1 = 16 posts.
-                    wall = Instantiate(CornerPrefab, cells[i, y, l].transform);
-                    wall.transform.localPosition = new Vector3(-.5f, 0f, -.5f);
-                    if (l == dimensions.z - 1 && i == dimensions.x - 1) {
-                        wall = Instantiate(CornerPrefab, cells[i, y, l].transform);
-                        wall.transform.localPosition = new Vector3(.5f, 0f, .5f);
+                    corner = Instantiate(CornerPrefab, cells[x, y, z].transform);
+                    corner.transform.localPosition = new Vector3(-.5f, 0f, -.5f);
+                    if (z == dimensions.z - 1 && x == dimensions.x - 1) {
+                        corner = Instantiate(CornerPrefab, cells[x, y, z].transform);
+                        corner.transform.localPosition = new Vector3(.5f, 0f, .5f);
                     }
                 }
             }
