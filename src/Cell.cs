@@ -319,22 +319,22 @@ public class Cell : MonoBehaviour
             myStart.start = this;
             if (!left) {
                 myStart.transform.rotation = Quaternion.identity;
-                myStart.transform.Rotate(new Vector3(0, 1, 0), 180);
+                myStart.transform.Rotate(Vector3.up, 180);
                 hardCode = 1;
             }
             if (!up) {
                 myStart.transform.rotation = Quaternion.identity;
-                myStart.transform.Rotate(new Vector3(0, 1, 0), 90);
+                myStart.transform.Rotate(Vector3.up, 90);
                 hardCode = 2;
             }
             if (!down) {
                 myStart.transform.rotation = Quaternion.identity;
-                myStart.transform.Rotate(new Vector3(0, 1, 0), 270);
+                myStart.transform.Rotate(Vector3.up, 270);
                 hardCode = 8;
             }
             if (!right) {
                 myStart.transform.rotation = Quaternion.identity;
-                myStart.transform.Rotate(new Vector3(0, 1, 0), 0);
+                myStart.transform.Rotate(Vector3.up, 0);
                 hardCode = 4;
             }
         }
@@ -352,22 +352,22 @@ public class Cell : MonoBehaviour
             myEnd.end = this;
             if (!left) {
                 myEnd.transform.rotation = Quaternion.identity;
-                myEnd.transform.Rotate(new Vector3(0, 1, 0), 180);
+                myEnd.transform.Rotate(Vector3.up, 180);
                 hardCode = 1;
             }
             if (!up) {
                 myEnd.transform.rotation = Quaternion.identity;
-                myEnd.transform.Rotate(new Vector3(0, 1, 0), 90);
+                myEnd.transform.Rotate(Vector3.up, 90);
                 hardCode = 2;
             }
             if (!down) {
                 myEnd.transform.rotation = Quaternion.identity;
-                myEnd.transform.Rotate(new Vector3(0, 1, 0), 270);
+                myEnd.transform.Rotate(Vector3.up, 270);
                 hardCode = 8;
             }
             if (!right) {
                 myEnd.transform.rotation = Quaternion.identity;
-                myEnd.transform.Rotate(new Vector3(0, 1, 0), 0);
+                myEnd.transform.Rotate(Vector3.up, 0);
                 hardCode = 4;
             }
         }
@@ -386,7 +386,7 @@ public class Cell : MonoBehaviour
             myStart.start = this;
             myStart.GetComponent<MeshRenderer>().enabled = false;
             myStart.transform.rotation = Quaternion.identity;
-            myStart.transform.Rotate(new Vector3(0, 1, 0), 90);
+            myStart.transform.Rotate(Vector3.up, 90);
             hardCode = 2;
         }
     }
@@ -405,11 +405,11 @@ public class Cell : MonoBehaviour
             myEnd.GetComponent<MeshRenderer>().enabled = false;
             if (collector) {
                 myEnd.transform.rotation = Quaternion.identity;
-                myEnd.transform.Rotate(new Vector3(0, 1, 0), 270);
+                myEnd.transform.Rotate(Vector3.up, 270);
                 hardCode = 8;
             } else {
                 myEnd.transform.rotation = Quaternion.identity;
-                myEnd.transform.Rotate(new Vector3(0, 1, 0), 0);
+                myEnd.transform.Rotate(Vector3.up, 0);
                 hardCode = 4;
             }
         }

@@ -93,7 +93,7 @@ public class Circuit : MonoBehaviour {
         GameObject wall = Instantiate(WallPrefab);
         wall.transform.position = cell.transform.position;
         wall.transform.parent = cell.transform;
-        wall.transform.Rotate(new Vector3(0,1,0),degree);
+        wall.transform.Rotate(Vector3.up,degree);
     }
 
 

@@ -22,7 +22,7 @@ public class Edge : MonoBehaviour {
 		transform.parent = downOrRight.transform;
 
 		if (horizontal) {
-			transform.Rotate(new Vector3(0,1,0),90);
+			transform.Rotate(Vector3.up,90);
 		}
 
 		this.upOrLeft = upOrLeft;
