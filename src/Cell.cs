@@ -45,13 +45,13 @@ public class Cell : MonoBehaviour
         // Routes are told apart by their ConnectionStart object, not by a colour value.
         marker.color = myStart;
         marker.GetComponent<MeshRenderer>().enabled = true;
-        if (myEnd && myEnd.GetComponent<ConnectionEnd>()) {
+        if (myEnd) {
             if (myEnd.color != myStart.color) {
                 // An exit of another colour does not end the trace. It only drops hardCode from
                 // the shape below.
                 impossible = true;
             } else {
-                myEnd.GetComponent<ConnectionEnd>().satisfied = true;
+                myEnd.satisfied = true;
                 next = this;
                 nextb = next;
                 done = true;
@@ -490,8 +490,7 @@ public class Cell : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        GameObject marker = Instantiate(circuit.cubePrefab);
-        this.marker = marker.GetComponent<Connection>();
+        this.marker = Instantiate(circuit.cubePrefab).GetComponent<Connection>();
         this.marker.active = false;
         this.marker.color = null;
         this.marker.GetComponent<MeshRenderer>().enabled = false;
@@ -516,15 +515,13 @@ public class Cell : MonoBehaviour
         Cell tmp;
         tmp = circuit.get(circuitPos - new Vector3Int(1,0,0));
         if (tmp) {
-            GameObject edgeHere = Instantiate(circuit.EdgePrefab);
-            Edge edge = edgeHere.GetComponent<Edge>();
+            Edge edge = Instantiate(circuit.EdgePrefab).GetComponent<Edge>();
             edge.init(this, tmp, true);
             left = edge;
         }
         tmp = circuit.get(circuitPos - new Vector3Int(0, 0, 1));
         if (tmp) {
-            GameObject edgeHere = Instantiate(circuit.EdgePrefab);
-            Edge edge = edgeHere.GetComponent<Edge>();
+            Edge edge = Instantiate(circuit.EdgePrefab).GetComponent<Edge>();
             edge.init(this, tmp, false);
             up = edge;
         }
