@@ -59,16 +59,16 @@ public class Cell : MonoBehaviour
         }
         next = this;
         nextb = next;
-        bool b = false;
+        bool nextChosen = false;
         if (up && up.open) {
             if (!up.upOrLeft.marker.active) {
-                if (b) {
+                if (nextChosen) {
                     next = null;
                     nextb = next;
                 } else {
                     next = up.upOrLeft;
                     nextb = next;
-                    b = true;
+                    nextChosen = true;
                 }
             } else if (up.upOrLeft.marker.color == marker.color) {
                 // A second neighbour already on this route would close a loop, so tracing stops
@@ -82,18 +82,18 @@ public class Cell : MonoBehaviour
             } else {
                 next = null;
                 nextb = next;
-                b = true;
+                nextChosen = true;
             }
         }
         if (down && down.open) {
             if (!down.downOrRight.marker.active) {
-                if (b) {
+                if (nextChosen) {
                     next = null;
                     nextb = next;
                 } else {
                     next = down.downOrRight;
                     nextb = next;
-                    b = true;
+                    nextChosen = true;
                 }
             } else if (down.downOrRight.marker.color == marker.color) {
                 if (pred) {
@@ -105,18 +105,18 @@ public class Cell : MonoBehaviour
             } else {
                 next = null;
                 nextb = next;
-                b = true;
+                nextChosen = true;
             }
         }
         if (left && left.open) {
             if (!left.upOrLeft.marker.active) {
-                if (b) {
+                if (nextChosen) {
                     next = null;
                     nextb = next;
                 } else {
                     next = left.upOrLeft;
                     nextb = next;
-                    b = true;
+                    nextChosen = true;
                 }
             } else if (left.upOrLeft.marker.color == marker.color) {
                 if (pred) {
@@ -128,18 +128,18 @@ public class Cell : MonoBehaviour
             } else {
                 next = null;
                 nextb = next;
-                b = true;
+                nextChosen = true;
             }
         }
         if (right && right.open) {
             if (!right.downOrRight.marker.active) {
-                if (b) {
+                if (nextChosen) {
                     next = null;
                     nextb = next;
                 } else {
                     next = right.downOrRight;
                     nextb = next;
-                    b = true;
+                    nextChosen = true;
                 }
             } else if (right.downOrRight.marker.color == marker.color) {
                 if (pred) {
@@ -151,20 +151,20 @@ public class Cell : MonoBehaviour
             } else {
                 next = null;
                 nextb = next;
-                b = true;
+                nextChosen = true;
             }
         }
         // Downward uses this cell's own open flag. Upward, further down, uses high.open, because
         // each link is kept on its upper cell.
         if (low && open) {
             if (!low.marker.active) {
-                if (b) {
+                if (nextChosen) {
                     next = null;
                     nextb = next;
                 } else {
                     next = low;
                     nextb = next;
-                    b = true;
+                    nextChosen = true;
                 }
             } else if (low.marker.color == marker.color) {
                 if (pred) {
@@ -176,18 +176,18 @@ public class Cell : MonoBehaviour
             } else {
                 next = null;
                 nextb = next;
-                b = true;
+                nextChosen = true;
             }
         }
         if (high && high.open) {
             if (!high.marker.active) {
-                if (b) {
+                if (nextChosen) {
                     next = null;
                     nextb = next;
                 } else {
                     next = high;
                     nextb = next;
-                    b = true;
+                    nextChosen = true;
                 }
             } else if (high.marker.color == marker.color) {
                 if (pred) {
@@ -199,7 +199,7 @@ public class Cell : MonoBehaviour
             } else {
                 next = null;
                 nextb = next;
-                b = true;
+                nextChosen = true;
             }
         }
         // The shape code is the sum of the direction bits of pred, next and any fixed end: 1 left,
@@ -249,7 +249,7 @@ public class Cell : MonoBehaviour
         } else {
             // A null next, next left as this cell, or an exit of this route's colour reached means
             // no way forward, so the trace reports no continuation.
-            b = false;
+            nextChosen = false;
         }
         if (code == 1) { //left
             marker.orient(circuit,Orientation.LeftStop);
@@ -302,7 +302,7 @@ public class Cell : MonoBehaviour
         // Sums not listed above, such as three directions, leave the marker's orientation
         // unchanged.
         codeb = code;
-        return b;
+        return nextChosen;
     }
 
     /// <summary>
