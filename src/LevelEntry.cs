@@ -24,7 +24,7 @@ public class LevelEntry : MonoBehaviour {
 	private bool talk = false;
 	private bool isPlaying = false;
 	private bool isReading = false;
-	private Animator animat;
+	private Animator animator;
 	private AudioSource source;
 
 	void Start()
@@ -36,13 +36,13 @@ public class LevelEntry : MonoBehaviour {
 			audioScript = Circuit.GetComponent<Audio> ();
 			if (animate) {
 				AnimationUI = Instantiate<GameObject> (AnimationUIPreFab);
-				animat = AnimationUI.GetComponentInChildren<Animator> ();
+				animator = AnimationUI.GetComponentInChildren<Animator> ();
 				if (UnityEngine.SceneManagement.SceneManager.GetActiveScene ().name != "intro") {
 					textUI = AnimationUI.GetComponentInChildren<Text> ();
 					textUI.text = infoText;
 				}
 				talk = true;
-				animat.SetBool ("talk", talk);
+				animator.SetBool ("talk", talk);
 				isReading = true;
 				// Each start adds another AudioSource to the camera.
 				source = MainCamera.AddComponent<AudioSource> ();
@@ -64,13 +64,13 @@ public class LevelEntry : MonoBehaviour {
 			audioScript = Circuit.GetComponent<Audio> ();
 			if (animate) {
 				AnimationUI = Instantiate<GameObject> (AnimationUIPreFab);
-				animat = AnimationUI.GetComponentInChildren<Animator> ();
+				animator = AnimationUI.GetComponentInChildren<Animator> ();
 				if (UnityEngine.SceneManagement.SceneManager.GetActiveScene ().name != "intro") {
 					textUI = AnimationUI.GetComponentInChildren<Text> ();
 					textUI.text = infoText;
 				}
 				talk = true;
-				animat.SetBool ("talk", talk);
+				animator.SetBool ("talk", talk);
 				isReading = true;
 				source = MainCamera.AddComponent<AudioSource> ();
 				source.volume = 0.3f;
@@ -130,7 +130,7 @@ public class LevelEntry : MonoBehaviour {
 
 		// stop the talk animation
 		talk = false;
-		animat.SetBool ("talk", talk);
+		animator.SetBool ("talk", talk);
 
 		// wait sec seconds
 		yield return new WaitForSeconds (sec);
@@ -138,7 +138,7 @@ public class LevelEntry : MonoBehaviour {
 		//resume the talk animation, unless a key has ended the talk and destroyed its UI
 		if (isReading) {
 			talk = true;
-			animat.SetBool ("talk", talk);
+			animator.SetBool ("talk", talk);
 		}
 
 

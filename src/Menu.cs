@@ -8,8 +8,8 @@ public class Menu : MonoBehaviour {
 	private string sceneName;
 	private bool talk;
 	private bool coRot;
-	private Animator animat;
-	private LevelEntry anim;
+	private Animator animator;
+	private LevelEntry levelEntry;
 
 
 		
@@ -29,12 +29,12 @@ public class Menu : MonoBehaviour {
 		Scene scene = SceneManager.GetActiveScene ();
 		sceneName = scene.name;
 
-		// animat is only found on intro; Update only uses it there.
+		// animator is only found on intro; Update only uses it there.
 		if (sceneName == "intro") {
-			animat = gameObject.GetComponentInChildren<Animator> ();
+			animator = gameObject.GetComponentInChildren<Animator> ();
 		}
 
-		anim = gameObject.GetComponent<LevelEntry> ();
+		levelEntry = gameObject.GetComponent<LevelEntry> ();
 	}
 
 
@@ -44,12 +44,12 @@ public class Menu : MonoBehaviour {
 			// talk is never set true in this class, so this branch does not run.
 			if (talk) {
 				int sec = UnityEngine.Random.Range (2, 5);
-				StartCoroutine (anim.PlayAnimation (sec));
+				StartCoroutine (levelEntry.PlayAnimation (sec));
 			}               
 
 			if (Input.anyKey) {
 				talk = false;
-                animat.SetBool ("talk", talk);
+                animator.SetBool ("talk", talk);
 				// Goes by build order, so the scene after intro must be the first level.
 				SceneManager.LoadScene (UnityEngine.SceneManagement.SceneManager.GetActiveScene ().buildIndex + 1);
 		
