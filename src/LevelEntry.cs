@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
+using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Shows the talking character with its hint text and plays random talk sounds until any key is
@@ -30,14 +31,14 @@ public class LevelEntry : MonoBehaviour {
 	void Start()
 	{
 		// Only these two scenes start the character here; others wait for Fade to call enterScene.
-		if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "intro" || UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Level Zero") {
+		if (SceneManager.GetActiveScene().name == "intro" || SceneManager.GetActiveScene().name == "Level Zero") {
 			MainCamera = GameObject.FindGameObjectWithTag ("MainCamera");
 			Circuit = GameObject.FindGameObjectWithTag ("Circuit");
 			audioScript = Circuit.GetComponent<Audio> ();
 			if (animate) {
 				AnimationUI = Instantiate<GameObject> (AnimationUIPreFab);
 				animator = AnimationUI.GetComponentInChildren<Animator> ();
-				if (UnityEngine.SceneManagement.SceneManager.GetActiveScene ().name != "intro") {
+				if (SceneManager.GetActiveScene ().name != "intro") {
 					textUI = AnimationUI.GetComponentInChildren<Text> ();
 					textUI.text = infoText;
 				}
@@ -65,7 +66,7 @@ public class LevelEntry : MonoBehaviour {
 			if (animate) {
 				AnimationUI = Instantiate<GameObject> (AnimationUIPreFab);
 				animator = AnimationUI.GetComponentInChildren<Animator> ();
-				if (UnityEngine.SceneManagement.SceneManager.GetActiveScene ().name != "intro") {
+				if (SceneManager.GetActiveScene ().name != "intro") {
 					textUI = AnimationUI.GetComponentInChildren<Text> ();
 					textUI.text = infoText;
 				}
@@ -100,7 +101,7 @@ public class LevelEntry : MonoBehaviour {
 		if (!isPlaying) {
 			if (talk && isReading) {
 				// Int Range excludes the top, so the pause is 15 to 29 seconds.
-				int sec = UnityEngine.Random.Range (15, 30);
+				int sec = Random.Range (15, 30);
 				StartCoroutine (PlayAnimation(sec));
 			}
 
@@ -120,7 +121,7 @@ public class LevelEntry : MonoBehaviour {
 		yield return isPlaying = true;
 
 		//character sounds
-		int n = UnityEngine.Random.Range (1, TalkSound.Length);
+		int n = Random.Range (1, TalkSound.Length);
 		source.clip = TalkSound[n];
 		source.PlayOneShot (source.clip);
 		// The clip just played is swapped into slot 0, which n never picks, so the same clip never

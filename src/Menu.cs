@@ -43,7 +43,7 @@ public class Menu : MonoBehaviour {
 		if (sceneName == "intro") {
 			// talk is never set true in this class, so this branch does not run.
 			if (talk) {
-				int sec = UnityEngine.Random.Range (2, 5);
+				int sec = Random.Range (2, 5);
 				StartCoroutine (levelEntry.PlayAnimation (sec));
 			}               
 
@@ -51,7 +51,7 @@ public class Menu : MonoBehaviour {
 				talk = false;
                 animator.SetBool ("talk", talk);
 				// Goes by build order, so the scene after intro must be the first level.
-				SceneManager.LoadScene (UnityEngine.SceneManagement.SceneManager.GetActiveScene ().buildIndex + 1);
+				SceneManager.LoadScene (SceneManager.GetActiveScene ().buildIndex + 1);
 		
 			}
 		}
