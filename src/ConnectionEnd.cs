@@ -16,7 +16,7 @@ public class ConnectionEnd : MonoBehaviour {
 		Material[] mats = GetComponent<MeshRenderer> ().materials;
 		// Slot 4 gets the path colour, so the renderer needs at least five materials. Reading
 		// .materials gives per-object copies.
-		mats.SetValue(GameObject.FindGameObjectWithTag ("Circuit").GetComponent<Circuit>().straights[color],4);
+		mats[4] = GameObject.FindGameObjectWithTag ("Circuit").GetComponent<Circuit>().straights[color];
 		GetComponent<MeshRenderer> ().materials = mats;
 	}
 	

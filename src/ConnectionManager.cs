@@ -43,7 +43,7 @@ public class ConnectionManager : MonoBehaviour {
 			ConnectionStart c = g.GetComponent<ConnectionStart> ();
 			Cell next = c.start;
 			Cell temp;
-			while (next.next(c,out temp) == true)
+			while (next.next(c,out temp))
 				next = temp;
 		}
 
